@@ -54,8 +54,9 @@ public class GameManager : MonoBehaviour
         {
             GameObject.Find("LevelSelection").GetComponent<Animator>().SetInteger("stage", currentStage + 1);
             currentStage++;
-            // The Next button is disabled after each step.
-            GameObject.Find("Next").GetComponent<Button>().interactable = false;
+            // Next stays enabled while a later stage is left, and Prev is enabled again.
+            GameObject.Find("Next").GetComponent<Button>().interactable = currentStage < stages;
+            GameObject.Find("Prev").GetComponent<Button>().interactable = true;
         }
     }
 
@@ -67,7 +68,8 @@ public class GameManager : MonoBehaviour
         {
             GameObject.Find("LevelSelection").GetComponent<Animator>().SetInteger("stage", currentStage - 1);
             currentStage--;
-            GameObject.Find("Prev").GetComponent<Button>().interactable = false;
+            GameObject.Find("Prev").GetComponent<Button>().interactable = currentStage > 1;
+            GameObject.Find("Next").GetComponent<Button>().interactable = true;
         }
     }
 

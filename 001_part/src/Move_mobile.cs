@@ -302,12 +302,6 @@ public class Move_mobile : MonoBehaviour {
 				}
 
 
-			// Runs every frame after the button checks, so the moving flag and permissions set
-			// here last only until the next frame, regardless of any flip still in progress.
-			isMoving = false;
-			ResetConstraints();
-
-
 //UNITY KEYS 
 
 
@@ -403,5 +397,10 @@ public class Move_mobile : MonoBehaviour {
 					StartCoroutine(wait(0.25f));
 
 			} 
+
+			// Runs every frame after the button and key checks, so the moving flag and permissions
+			// set here last only until the next frame, regardless of any flip still in progress.
+			isMoving = false;
+			ResetConstraints();
 	}
 }

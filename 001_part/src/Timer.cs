@@ -16,20 +16,19 @@ public class Timer : MonoBehaviour
     public string milliseconds = "";
 
     /// <summary>
-    /// Formats as mm:ss.hh; the two decimal digits come from the fraction after "0.".
+    /// Formats as mm:ss.hh; the two decimal digits are the floored hundredths of the fraction.
     /// </summary>
     public void SetTimer(float t)
     {
 
         timerValue = t;
         minutes = Mathf.Floor(timerValue / 60).ToString("00");
-        // Seconds are rounded by the "00" format, so 59.6 shows as 60 before the minute ticks
-        // over.
-        seconds = (timerValue % 60).ToString("00");
+        // Seconds are floored before the "00" format, so 59.6 shows as 59, not 60.
+        seconds = Mathf.Floor(timerValue % 60).ToString("00");
 
         intpart = (int)timerValue;
         decpart = timerValue - intpart;
-        GameObject.Find("Timer").GetComponent<Text>().text = minutes + ":" + seconds + "." + decpart.ToString("0.00").Substring(2);
+        GameObject.Find("Timer").GetComponent<Text>().text = minutes + ":" + seconds + "." + Mathf.Floor(decpart * 100).ToString("00");
     }
 
     public void StartTimer()
@@ -67,12 +66,12 @@ public class Timer : MonoBehaviour
 
 
             minutes = Mathf.Floor(timerValue / 60).ToString("00");
-            seconds = (timerValue % 60).ToString("00");
+            seconds = Mathf.Floor(timerValue % 60).ToString("00");
 
 
             intpart = (int)timerValue;
             decpart = timerValue - intpart;
-            GameObject.Find("Timer").GetComponent<Text>().text = minutes + ":" + seconds + "." + decpart.ToString("0.00").Substring(2);
+            GameObject.Find("Timer").GetComponent<Text>().text = minutes + ":" + seconds + "." + Mathf.Floor(decpart * 100).ToString("00");
 
 
             // On time-out the timer stops itself and hands over to GameManager.GameOver.
