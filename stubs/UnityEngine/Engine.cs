@@ -150,7 +150,6 @@ namespace UnityEngine
             go.transform.parent?.children.Remove(go.transform);
             objects.Remove(go);
             go.destroyed = true;
-            foreach (Component comp in go.components) comp.destroyed = true;
         }
     }
 }

@@ -97,17 +97,22 @@ namespace UnityEngine
         public override bool Equals(object o) => o is Quaternion q && x == q.x && y == q.y && z == q.z && w == q.w;
         public override int GetHashCode() => HashCode.Combine(x, y, z, w);
 
+        /// <summary>The angle in degrees, worked out in double precision from the relative rotation.</summary>
         public static float Angle(Quaternion a, Quaternion b)
         {
-            float d = Math.Min(Math.Abs(Dot(a, b)), 1f);
-            return d > 0.999999f ? 0f : (float)(Math.Acos(d) * 2.0 * 180.0 / Math.PI);
+            Quaternion q = Inverse(a) * b;
+            double v = Math.Sqrt((double)q.x * q.x + (double)q.y * q.y + (double)q.z * q.z);
+            return (float)(Math.Atan2(v, Math.Abs((double)q.w)) * 2.0 * 180.0 / Math.PI);
         }
 
-        /// <summary>Turns at most maxDegreesDelta toward to, and returns to itself once within reach.</summary>
+        /// <summary>
+        /// Turns at most maxDegreesDelta toward to, and returns to itself once within reach (allowing
+        /// a thousandth of a degree for float rounding, so repeated turns land exactly).
+        /// </summary>
         public static Quaternion RotateTowards(Quaternion from, Quaternion to, float maxDegreesDelta)
         {
             float angle = Angle(from, to);
-            if (angle <= maxDegreesDelta) return to;
+            if (angle <= maxDegreesDelta + 1e-3f) return to;
             float t = maxDegreesDelta / angle;
             float d = Dot(from, to);
             if (d < 0) { to = new Quaternion(-to.x, -to.y, -to.z, -to.w); d = -d; }

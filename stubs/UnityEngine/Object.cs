@@ -12,13 +12,14 @@ namespace UnityEngine
         string objectName;
         public virtual string name { get => objectName; set => objectName = value; }
 
-        /// <summary>Unity's null: a destroyed object equals null.</summary>
+        /// <summary>Unity's null: a destroyed object, or a component of one, equals null.</summary>
         public static bool operator ==(Object a, Object b)
         {
-            bool aNull = a is null || a.destroyed, bNull = b is null || b.destroyed;
+            bool aNull = IsGone(a), bNull = IsGone(b);
             return aNull || bNull ? aNull && bNull : ReferenceEquals(a, b);
         }
         public static bool operator !=(Object a, Object b) => !(a == b);
+        static bool IsGone(Object o) => o is null || o.destroyed || (o is Component c && !(c.gameObject is null) && c.gameObject.destroyed);
         public override bool Equals(object o) => ReferenceEquals(this, o);
         public override int GetHashCode() => base.GetHashCode();
 
