@@ -72,7 +72,15 @@ namespace UnityEngine.Events
     {
         readonly List<UnityAction> listeners = new List<UnityAction>();
         public void AddListener(UnityAction call) => listeners.Add(call);
-        public void Invoke() { foreach (UnityAction a in listeners.ToArray()) a(); }
+        /// <summary>Calls each listener; an exception is written to standard error, as Unity logs it.</summary>
+        public void Invoke()
+        {
+            foreach (UnityAction a in listeners.ToArray())
+            {
+                try { a(); }
+                catch (System.Exception e) { System.Console.Error.WriteLine(e); }
+            }
+        }
     }
 }
 
