@@ -29,7 +29,6 @@ namespace UnityEngine
 
         /// <summary>The bools that are set, in the order they were first used.</summary>
         public IEnumerable<string> SetBools => bools.Where(b => b.Value).Select(b => b.Key);
-        public IEnumerable<KeyValuePair<string, int>> Integers => ints;
 
         internal List<string> TakeEvents()
         {

@@ -31,7 +31,7 @@ namespace UnityEngine
         static readonly List<Coroutine> coroutines = new List<Coroutine>();
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
         static float fixedTime;
-        public static int frameCount { get; private set; }
+        static int frameCount;
 
         /// <summary>Empties the scene and the engine's state, for a fresh start.</summary>
         public static void Reset()

@@ -1,10 +1,9 @@
 // Stand-in for the Unity engine: the Transform hierarchy, world and local poses.
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         Vector3 local;
         Quaternion localRot = Quaternion.identity;
@@ -48,9 +47,6 @@ namespace UnityEngine
         }
 
         public Transform root => parentTransform == null ? this : parentTransform.root;
-        public int childCount => children.Count;
-        public Transform GetChild(int index) => children[index];
-        public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
 
         public void Rotate(Vector3 eulers) => localRotation = localRot * Quaternion.Euler(eulers);
 
