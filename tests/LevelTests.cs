@@ -6,15 +6,21 @@ using Xunit;
 /// <summary>Starting the numbered levels, and rolling on them by the colour rule.</summary>
 public class LevelTests
 {
+    static int Tiles(int level)
+    {
+        int count = 0;
+        foreach (char c in Play.Grids(level).tiles) if (c != '.') count++;
+        return count;
+    }
+
+    static int Blocks() => System.Array.FindAll(Object.FindObjectsOfType<GameObject>(), o => o.name.EndsWith("Block(Clone)")).Length;
+
     [Fact]
     public void LevelOneLoadsItsBoardAndStartsTheTimer()
     {
         Play.Level(1);
         var (tiles, props) = Play.Grids(1);
-        int count = 0;
-        foreach (char c in tiles) if (c != '.') count++;
-        Assert.Equal(count, Play.Count("redBlock(Clone)") + Play.Count("blueBlock(Clone)") + Play.Count("yellowBlock(Clone)")
-            + Play.Count("orangeBlock(Clone)") + Play.Count("pinkBlock(Clone)") + Play.Count("greenBlock(Clone)"));
+        Assert.Equal(Tiles(1), Blocks());
         Assert.True(Play.Cell(Play.FindProp(props, 'S')) == Play.Player);
         Assert.Equal(1, Play.Count("aura(Clone)"));
         Assert.Equal("01:20.00", Play.Text("Timer"));
@@ -33,6 +39,7 @@ public class LevelTests
         Assert.Equal(16, Play.Manager.currentLevel);
         Assert.StartsWith("00:59.", Play.Text("Timer"));
         Assert.Equal(1, Play.Count("aura(Clone)"));
+        Assert.Equal(Tiles(16), Blocks());
         foreach (GameObject go in Object.FindObjectsOfType<GameObject>())
             if (go.name.EndsWith("Block(Clone)")) Assert.False(go.GetComponent<Renderer>().enabled);
         string board = Commands.Show();
@@ -44,7 +51,9 @@ public class LevelTests
     public void RollOntoAMatchingTileButNotOntoAnotherColourNorIntoAGap()
     {
         Play.Level(1);
-        // Level 1 starts at (4, 0); (3, 0) is the tile that the left face lands on, (4, 1) is a gap.
+        // Level 1 starts at (4, 0); (3, 0) is the tile that the left face lands on, (4, -1) is a gap,
+        // and (4, 1) gets a blue tile where the green face would land.
+        UnityEngine.Object.Instantiate(Play.Manager.blueBlock, new Vector3(-4, 0, -1), Quaternion.identity);
         Play.Roll("ArrowUp");
         Play.Roll("ArrowDown");
         Assert.True(Play.Cell((4, 0)) == Play.Player);
@@ -52,7 +61,7 @@ public class LevelTests
         Assert.True(Play.Cell((3, 0)) == Play.Player);
         Assert.Equal(20, Play.Get<ParticleSystem>("DustParticle").emitted);
         Assert.Equal(1, Play.Get<AudioSource>("GameManager").playCount);
-        // (2, 0) is empty and (3, 1) is green while the face toward it is not.
+        // (2, 0) is empty.
         Play.Roll("ArrowRight");
         Assert.True(Play.Cell((3, 0)) == Play.Player);
     }
