@@ -50,7 +50,7 @@ namespace UnityEngine
         public static GameObject Prefab(string name) => new GameObject(name, false);
 
         /// <summary>Calls a message by name, at any access level, on the enabled behaviours of an active object.</summary>
-        public static void SendMessage(GameObject go, string message)
+        static void SendMessage(GameObject go, string message)
         {
             foreach (MonoBehaviour mb in go.components.OfType<MonoBehaviour>().ToArray())
                 if (mb.enabled && go.activeInHierarchy && !go.destroyed) Call(mb, message);
@@ -143,8 +143,7 @@ namespace UnityEngine
 
         static void Remove(Object o)
         {
-            if (o is Component c && !(o is Transform)) { c.gameObject.components.Remove(c); c.destroyed = true; return; }
-            GameObject go = o as GameObject ?? (o as Transform)?.gameObject;
+            GameObject go = o as GameObject;
             if (go == null) return;
             foreach (Transform child in go.transform.children.ToArray()) Remove(child.gameObject);
             go.transform.parent?.children.Remove(go.transform);

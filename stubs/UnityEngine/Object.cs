@@ -26,17 +26,16 @@ namespace UnityEngine
         /// <summary>Copies the object with its children and components into the scene, named "name(Clone)".</summary>
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
-            GameObject source = original as GameObject ?? (original as Component).gameObject;
+            GameObject source = original as GameObject;
             GameObject copy = source.Clone(null);
             copy.name = source.name + "(Clone)";
             copy.transform.position = position;
             copy.transform.rotation = rotation;
             copy.Enter();
-            if (original is GameObject) return copy as T;
-            return copy.components[source.components.IndexOf(original as Component)] as T;
+            return copy as T;
         }
 
-        /// <summary>Removes the object, and a GameObject's children with it, at the end of the frame.</summary>
+        /// <summary>Removes the GameObject, and its children with it, at the end of the frame.</summary>
         public static void Destroy(Object obj)
         {
             if (!(obj is null)) Engine.destroyQueue.Add(obj);
