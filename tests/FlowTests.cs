@@ -155,6 +155,8 @@ public class FlowTests
     {
         Play.Start();
         Timer.SetTimer(119.6f);
-        Assert.Equal("01:59.60", Play.Text("Timer"));
+        Assert.Equal("01:59.59", Play.Text("Timer"));
+        Timer.SetTimer(98.9998f);
+        Assert.Equal("01:38.99", Play.Text("Timer"));
     }
 }

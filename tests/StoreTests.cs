@@ -7,11 +7,11 @@ using Xunit;
 /// <summary>The store, the boosts in a level, saved progress and the free mode.</summary>
 public class StoreTests
 {
-    static void StartWithCurrency(int currency)
+    static void StartWithCurrency(int currency, int magnetLevel = 1)
     {
         string data = Directory.CreateTempSubdirectory("cube").FullName;
         File.WriteAllText(Path.Combine(data, "gameSave.dat"), "{\"cubeCurrency\":" + currency
-            + ",\"SlowMoAm\":3,\"LightsAm\":3,\"MagnetAm\":3,\"SlowMoLevel\":1,\"LightsLevel\":1,\"MagnetLevel\":1,\"canAskForRate\":true}");
+            + ",\"SlowMoAm\":3,\"LightsAm\":3,\"MagnetAm\":3,\"SlowMoLevel\":1,\"LightsLevel\":1,\"MagnetLevel\":" + magnetLevel + ",\"canAskForRate\":true}");
         Play.Start(data);
     }
 
@@ -83,6 +83,19 @@ public class StoreTests
         Commands.Wait(0.2f);
         Assert.Equal(1, Play.Count("currency_cube (1)(Clone)"));
         Assert.Equal(1, Play.Save.cubeCurrency);
+    }
+
+    [Fact]
+    public void ASavedMagnetLevelAppliesFromTheFirstUse()
+    {
+        StartWithCurrency(0, 3);
+        Commands.Click("Play");
+        Commands.Click("Level1");
+        var far = Object.Instantiate(Play.Manager.propScore, Play.Player + new Vector3(3, 0, 0), Quaternion.identity);
+        Assert.True(Commands.Click("Magnet"));
+        Commands.Wait(0.5f);
+        Assert.InRange(Perks.Magnet.duration, 19f, 19.6f);
+        Assert.True(far == null);
     }
 
     [Fact]

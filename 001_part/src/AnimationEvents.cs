@@ -21,6 +21,7 @@ public class AnimationEvents : MonoBehaviour {
 		GetComponent<Animator>().SetBool("Load Level", false);
 		gamePanel.SetActive(true);
 		GameObject.Find("GameManager").GetComponent<GameManager>().LoadingFinal();
+		GameObject.Find("GameManager").GetComponent<Perks>().RenewPerkParams();
 		GameObject.Find("GameManager").GetComponent<Timer>().StartTimer();
 	}
 

@@ -16,7 +16,7 @@ public class Timer : MonoBehaviour
     public string milliseconds = "";
 
     /// <summary>
-    /// Formats as mm:ss.hh; the two decimal digits come from the fraction after "0.".
+    /// Formats as mm:ss.hh; the two decimal digits are the fraction's hundredths, floored like the seconds.
     /// </summary>
     public void SetTimer(float t)
     {
@@ -28,7 +28,7 @@ public class Timer : MonoBehaviour
 
         intpart = (int)timerValue;
         decpart = timerValue - intpart;
-        GameObject.Find("Timer").GetComponent<Text>().text = minutes + ":" + seconds + "." + decpart.ToString("0.00").Substring(2);
+        GameObject.Find("Timer").GetComponent<Text>().text = minutes + ":" + seconds + "." + Mathf.Floor(decpart * 100).ToString("00");
     }
 
     public void StartTimer()
@@ -71,7 +71,7 @@ public class Timer : MonoBehaviour
 
             intpart = (int)timerValue;
             decpart = timerValue - intpart;
-            GameObject.Find("Timer").GetComponent<Text>().text = minutes + ":" + seconds + "." + decpart.ToString("0.00").Substring(2);
+            GameObject.Find("Timer").GetComponent<Text>().text = minutes + ":" + seconds + "." + Mathf.Floor(decpart * 100).ToString("00");
 
 
             // On time-out the timer stops itself and hands over to GameManager.GameOver.
