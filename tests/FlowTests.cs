@@ -132,6 +132,12 @@ public class FlowTests
         Play.Level(5);
         Play.FollowPath(5);
         Assert.NotNull(Play.Find("RatePanel"));
+        Assert.True(Commands.Click("Later"));
+        Commands.Wait(0.1f);
+        Assert.Null(Play.Find("RatePanel"));
+
+        Assert.True(Commands.Click("CompleteRetry"));
+        Play.FollowPath(5);
         var printed = new StringWriter();
         TextWriter stdout = Console.Out;
         Console.SetOut(printed);
@@ -139,7 +145,8 @@ public class FlowTests
         finally { Console.SetOut(stdout); }
         Assert.StartsWith("open http", printed.ToString());
 
-        Commands.Wait(0);
+        Assert.True(Commands.Click("CompleteRetry"));
+        Play.FollowPath(5);
         Assert.True(Commands.Click("Never"));
         Assert.Null(Play.Find("RatePanel"));
 

@@ -23,6 +23,8 @@ public class StartTests
         Commands.Wait(0);
         Assert.Equal(100 * 100, Play.Count("floor(Clone)"));
         Commands.Key(KeyCode.RightArrow);
+        Commands.Wait(0.5f);
+        Commands.Key(KeyCode.DownArrow);
         Commands.Wait(1.5f);
         Assert.True(new Vector3(1, 1, 0) == Play.Find("Cube").transform.position);
 

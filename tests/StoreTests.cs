@@ -116,6 +116,7 @@ public class StoreTests
         Play.Start();
         Random.InitState(7);
         Assert.True(Commands.Click("Freemode"));
+        Assert.Single(UnityEngine.Object.FindObjectsOfType<GameObject>(), o => o.name.EndsWith("Block(Clone)") && o.transform.position == Vector3.zero);
         var field = Play.Get<RandomFieldGenerator>("GameManager");
         Assert.Equal(3f * field.fullPath.Count, Play.Get<Timer>("GameManager").timerValue, 0.1f);
         Vector3 finish = Play.Find("aura(Clone)").transform.position;

@@ -112,8 +112,9 @@ public class Persistence : MonoBehaviour
             FileStream file = File.Open(Application.persistentDataPath + "/gameSave.dat", FileMode.Open);
 
             StreamReader reader = new StreamReader(file);
-            PlayerData data = JsonUtility.FromJson<PlayerData>(reader.ReadToEnd());
+            string json = reader.ReadToEnd();
             reader.Close();
+            PlayerData data = JsonUtility.FromJson<PlayerData>(json);
 
             // The arrays from the file replace the 45-slot defaults as they are, so a file holding
             // shorter arrays leaves fewer level slots.

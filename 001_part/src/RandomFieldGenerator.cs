@@ -279,8 +279,7 @@ public class RandomFieldGenerator : MonoBehaviour
 
             obj = Instantiate(GameObject.Find("GameManager").GetComponent<GameManager>().greenBlock, new Vector3(s.x, 0, s.z), Quaternion.identity) as GameObject;
         }
-
-        obj = Instantiate(GameObject.Find("GameManager").GetComponent<GameManager>().redBlock, new Vector3(s.x, 0, s.z), Quaternion.identity) as GameObject;
+        else obj = Instantiate(GameObject.Find("GameManager").GetComponent<GameManager>().redBlock, new Vector3(s.x, 0, s.z), Quaternion.identity) as GameObject;
        
         start = s;
         end = e;
@@ -421,7 +420,7 @@ public class RandomFieldGenerator : MonoBehaviour
         stuck = false;
         next = new Vector3(0, 0, 0);
         GameObject.Find("Player").transform.position = new Vector3(0, 0, 0);
-        GameObject.Find("Player").transform.rotation = new Quaternion(0, 0, 0, 0);
+        GameObject.Find("Player").transform.rotation = Quaternion.identity;
         GameObject.Find("Player").transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
         // The far end of -500 is never reached within 1000 steps of a unit walk, so the path
         // always ends by getting stuck or hitting the step limit.

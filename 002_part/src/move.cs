@@ -23,8 +23,7 @@ public class move : MonoBehaviour
         if(Input.GetKeyDown(KeyCode.LeftArrow)&&canMove==0&&direction==1){
             StartCoroutine(FlopTheBlock(Vector3.left));
             canMove = 1;
-            // Re-enables input 0.25 s after a move starts, which is shorter than a full flop at
-            // the default speed.
+            // Re-enables input once a full flop at the current speed has ended.
             StartCoroutine(wait());
         } else if (Input.GetKeyDown(KeyCode.RightArrow)&&canMove==0&&direction==1){
             StartCoroutine(FlopTheBlock(Vector3.right));
@@ -89,7 +88,7 @@ public class move : MonoBehaviour
         }
     }
     public IEnumerator wait(){
-        yield return new WaitForSeconds(0.25f);
+        yield return new WaitForSeconds(90f / speed);
         canMove = 0;
     }
     /// <summary>
