@@ -148,7 +148,7 @@ namespace Example
             random.player = player;
         }
 
-        /// <summary>The sandbox scene of 002_part: a floor of 100×100 tiles and a cube that rolls.</summary>
+        /// <summary>The sandbox scene (Generation and move): a floor of 100×100 tiles and a cube that rolls.</summary>
         public static void Sandbox()
         {
             Engine.Reset();
