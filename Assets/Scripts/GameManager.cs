@@ -100,32 +100,32 @@ public class GameManager : MonoBehaviour
                 currentBlock = level[x, y];
                 if (currentBlock == 'r')
                 {
-                    Instantiate(redBlock, new Vector3(-(float)(x), 0, -(float)(y)), Quaternion.identity);
+                    Instantiate(redBlock, new Vector3(-x, 0, -y), Quaternion.identity);
                 }
 
                 else if (currentBlock == 'p')
                 {
-                    Instantiate(pinkBlock, new Vector3(-(float)(x), 0, -(float)(y)), Quaternion.identity);
+                    Instantiate(pinkBlock, new Vector3(-x, 0, -y), Quaternion.identity);
                 }
 
                 else if (currentBlock == 'y')
                 {
-                    Instantiate(yellowBlock, new Vector3(-(float)(x), 0, -(float)(y)), Quaternion.identity);
+                    Instantiate(yellowBlock, new Vector3(-x, 0, -y), Quaternion.identity);
                 }
 
                 else if (currentBlock == 'g')
                 {
-                    Instantiate(greenBlock, new Vector3(-(float)(x), 0, -(float)(y)), Quaternion.identity);
+                    Instantiate(greenBlock, new Vector3(-x, 0, -y), Quaternion.identity);
                 }
 
                 else if (currentBlock == 'o')
                 {
-                    Instantiate(orangeBlock, new Vector3(-(float)(x), 0, -(float)(y)), Quaternion.identity);
+                    Instantiate(orangeBlock, new Vector3(-x, 0, -y), Quaternion.identity);
                 }
 
                 else if (currentBlock == 'b')
                 {
-                    Instantiate(blueBlock, new Vector3(-(float)(x), 0, -(float)(y)), Quaternion.identity);
+                    Instantiate(blueBlock, new Vector3(-x, 0, -y), Quaternion.identity);
                 }
             }
         }
@@ -146,7 +146,7 @@ public class GameManager : MonoBehaviour
 
                     // The player sits one unit above the tile plane (y = 1), on the start cell.
                     // Its rotation is reset so each level begins facing the same way.
-                    GameObject.Find("Player").transform.position = new Vector3((float)(-x), 1, (float)(-y));
+                    GameObject.Find("Player").transform.position = new Vector3(-x, 1, -y);
                     GameObject.Find("Player").transform.rotation = Quaternion.identity;
 
                 }
@@ -155,129 +155,129 @@ public class GameManager : MonoBehaviour
                 else if (currentBlock == 'C')
                 {
                     // Score pickups float at y = 1, level with the player.
-                    Instantiate(propScore, new Vector3((float)(-x), 1f, (float)(-y)), Quaternion.identity);
+                    Instantiate(propScore, new Vector3(-x, 1f, -y), Quaternion.identity);
                 }
 
 
                 else if (currentBlock == 'F')
                 {
                     // The finish sits at y = 0.5 and is tipped -90 degrees about X.
-                    Instantiate(propFinish, new Vector3((float)(-x), 0.5f, (float)(-y)), Quaternion.Euler(-90, 0, 0));
+                    Instantiate(propFinish, new Vector3(-x, 0.5f, -y), Quaternion.Euler(-90, 0, 0));
                 }
 
 
                     //Cube platforms
                 else if (currentBlock == 'a'){
 
-                    GameObject Platform1 = Instantiate (cubePlatform, new Vector3 ((float)(-x), 0.0f, (float)(-y)), Quaternion.identity);
+                    GameObject Platform1 = Instantiate (cubePlatform, new Vector3 (-x, 0.0f, -y), Quaternion.identity);
                     // The fixed name lets other scripts find this instance by name.
                     Platform1.name = "Platform1";
 
 
-                    GameObject.Find("GameManager").GetComponent<PlatformMove>().p1[0] = new Vector3((float)(-x),0f,(float)(-y));
+                    GameObject.Find("GameManager").GetComponent<PlatformMove>().p1[0] = new Vector3(-x,0f,-y);
                 }
 
 
                 else if (currentBlock == 'b'){
-                    GameObject.Find("GameManager").GetComponent<PlatformMove>().p1[1] = new Vector3((float)(-x),0f,(float)(-y));
+                    GameObject.Find("GameManager").GetComponent<PlatformMove>().p1[1] = new Vector3(-x,0f,-y);
                 }
 
 
                 else if (currentBlock == 'c'){
 
-                    GameObject.Find("GameManager").GetComponent<PlatformMove>().p1[2] = new Vector3((float)(-x),0f,(float)(-y));
+                    GameObject.Find("GameManager").GetComponent<PlatformMove>().p1[2] = new Vector3(-x,0f,-y);
                 }
 
 
                 //2
                 else if (currentBlock == 'd'){
 
-                    GameObject Platform2 = Instantiate (cubePlatform, new Vector3 ((float)(-x), 0.0f, (float)(-y)), Quaternion.identity);
+                    GameObject Platform2 = Instantiate (cubePlatform, new Vector3 (-x, 0.0f, -y), Quaternion.identity);
                     Platform2.name = "Platform2";
 
 
-                    GameObject.Find("GameManager").GetComponent<PlatformMove>().p2[0] = new Vector3((float)(-x),0f,(float)(-y));
+                    GameObject.Find("GameManager").GetComponent<PlatformMove>().p2[0] = new Vector3(-x,0f,-y);
                 }
 
 
                 else if (currentBlock == 'f'){
 
-                    GameObject.Find("GameManager").GetComponent<PlatformMove>().p2[1] = new Vector3((float)(-x),0f,(float)(-y));
+                    GameObject.Find("GameManager").GetComponent<PlatformMove>().p2[1] = new Vector3(-x,0f,-y);
                 }
 
 
                 else if (currentBlock == 'g'){
 
-                    GameObject.Find("GameManager").GetComponent<PlatformMove>().p2[2] = new Vector3((float)(-x),0f,(float)(-y));
+                    GameObject.Find("GameManager").GetComponent<PlatformMove>().p2[2] = new Vector3(-x,0f,-y);
                 }
 
 
                 //3
                 else if (currentBlock == 'h'){
 
-                    GameObject Platform3 = Instantiate (cubePlatform, new Vector3 ((float)(-x), 0.0f, (float)(-y)), Quaternion.identity);
+                    GameObject Platform3 = Instantiate (cubePlatform, new Vector3 (-x, 0.0f, -y), Quaternion.identity);
                     Platform3.name = "Platform3";
 
 
-                    GameObject.Find("GameManager").GetComponent<PlatformMove>().p3[0] = new Vector3((float)(-x),0f,(float)(-y));
+                    GameObject.Find("GameManager").GetComponent<PlatformMove>().p3[0] = new Vector3(-x,0f,-y);
                 }
 
 
                 else if (currentBlock == 'i'){
 
-                    GameObject.Find("GameManager").GetComponent<PlatformMove>().p3[1] = new Vector3((float)(-x),0f,(float)(-y));
+                    GameObject.Find("GameManager").GetComponent<PlatformMove>().p3[1] = new Vector3(-x,0f,-y);
                 }
 
 
                 else if (currentBlock == 'j'){
 
-                    GameObject.Find("GameManager").GetComponent<PlatformMove>().p3[2] = new Vector3((float)(-x),0f,(float)(-y));
+                    GameObject.Find("GameManager").GetComponent<PlatformMove>().p3[2] = new Vector3(-x,0f,-y);
                 }
 
 
                 //4
                 else if (currentBlock == 'k'){
 
-                    GameObject Platform4 = Instantiate (cubePlatform, new Vector3 ((float)(-x), 0.0f, (float)(-y)), Quaternion.identity);
+                    GameObject Platform4 = Instantiate (cubePlatform, new Vector3 (-x, 0.0f, -y), Quaternion.identity);
                     Platform4.name = "Platform4";
 
 
-                    GameObject.Find("GameManager").GetComponent<PlatformMove>().p4[0] = new Vector3((float)(-x),0f,(float)(-y));
+                    GameObject.Find("GameManager").GetComponent<PlatformMove>().p4[0] = new Vector3(-x,0f,-y);
                 }
 
 
                 else if (currentBlock == 'l'){
 
-                    GameObject.Find("GameManager").GetComponent<PlatformMove>().p4[1] = new Vector3((float)(-x),0f,(float)(-y));
+                    GameObject.Find("GameManager").GetComponent<PlatformMove>().p4[1] = new Vector3(-x,0f,-y);
                 }
 
 
                 else if (currentBlock == 'm'){
 
-                    GameObject.Find("GameManager").GetComponent<PlatformMove>().p4[2] = new Vector3((float)(-x),0f,(float)(-y));
+                    GameObject.Find("GameManager").GetComponent<PlatformMove>().p4[2] = new Vector3(-x,0f,-y);
                 }
 
 
                 //5
                 else if (currentBlock == 'n'){
 
-                    GameObject Platform5 = Instantiate (cubePlatform, new Vector3 ((float)(-x), 0.0f, (float)(-y)), Quaternion.identity);
+                    GameObject Platform5 = Instantiate (cubePlatform, new Vector3 (-x, 0.0f, -y), Quaternion.identity);
                     Platform5.name = "Platform5";
 
 
-                    GameObject.Find("GameManager").GetComponent<PlatformMove>().p5[0] = new Vector3((float)(-x),0f,(float)(-y));
+                    GameObject.Find("GameManager").GetComponent<PlatformMove>().p5[0] = new Vector3(-x,0f,-y);
                 }
 
 
                 else if (currentBlock == 'o'){
 
-                    GameObject.Find("GameManager").GetComponent<PlatformMove>().p5[1] = new Vector3((float)(-x),0f,(float)(-y));
+                    GameObject.Find("GameManager").GetComponent<PlatformMove>().p5[1] = new Vector3(-x,0f,-y);
                 }
 
 
                 else if (currentBlock == 'p'){
 
-                    GameObject.Find("GameManager").GetComponent<PlatformMove>().p5[2] = new Vector3((float)(-x),0f,(float)(-y));
+                    GameObject.Find("GameManager").GetComponent<PlatformMove>().p5[2] = new Vector3(-x,0f,-y);
                 }
 
 
@@ -782,7 +782,7 @@ public class GameManager : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        GameLevels GL = new GameLevels();
+        new GameLevels();
     }
 
 

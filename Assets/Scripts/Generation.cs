@@ -15,7 +15,7 @@ public class Generation : MonoBehaviour {
 		for (int x = 0; x < 100; x++){
 		for (int y = 0; y < 100; y++){
 			
-			GameObject mytile = Instantiate(floor, new Vector3(x,0,y), Quaternion.identity) as GameObject;
+			Instantiate(floor, new Vector3(x,0,y), Quaternion.identity);
 		}}
 	}
 	

@@ -144,25 +144,25 @@ public class RandomFieldGenerator : MonoBehaviour
             } else {
                 if(FinalDetect(v) == "cubeRed") {
 
-                    obj = Instantiate(GameObject.Find("GameManager").GetComponent<GameManager>().redBlock, v, Quaternion.identity) as GameObject;
+                    obj = Instantiate(GameObject.Find("GameManager").GetComponent<GameManager>().redBlock, v, Quaternion.identity);
                 } else if(FinalDetect(v) == "cubeBlue") {
 
-                    obj = Instantiate(GameObject.Find("GameManager").GetComponent<GameManager>().blueBlock, v, Quaternion.identity) as GameObject;
+                    obj = Instantiate(GameObject.Find("GameManager").GetComponent<GameManager>().blueBlock, v, Quaternion.identity);
 
                 } else if(FinalDetect(v) == "cubeGold") {
 
-                    obj = Instantiate(GameObject.Find("GameManager").GetComponent<GameManager>().yellowBlock, v, Quaternion.identity) as GameObject;
+                    obj = Instantiate(GameObject.Find("GameManager").GetComponent<GameManager>().yellowBlock, v, Quaternion.identity);
 
                 } else if(FinalDetect(v) == "cubeOrange") {
 
-                    obj = Instantiate(GameObject.Find("GameManager").GetComponent<GameManager>().orangeBlock, v, Quaternion.identity) as GameObject;
+                    obj = Instantiate(GameObject.Find("GameManager").GetComponent<GameManager>().orangeBlock, v, Quaternion.identity);
 
                 } else if(FinalDetect(v) == "cubePink") {
 
-                    obj = Instantiate(GameObject.Find("GameManager").GetComponent<GameManager>().pinkBlock, v, Quaternion.identity) as GameObject;
+                    obj = Instantiate(GameObject.Find("GameManager").GetComponent<GameManager>().pinkBlock, v, Quaternion.identity);
                 } else if(FinalDetect(v) == "cubeGreen") {
 
-                    obj = Instantiate(GameObject.Find("GameManager").GetComponent<GameManager>().greenBlock, v, Quaternion.identity) as GameObject;
+                    obj = Instantiate(GameObject.Find("GameManager").GetComponent<GameManager>().greenBlock, v, Quaternion.identity);
                 }
 
 
@@ -259,27 +259,27 @@ public class RandomFieldGenerator : MonoBehaviour
 
         if(SideIsDown() == "cubeRed") {
 
-            obj = Instantiate(GameObject.Find("GameManager").GetComponent<GameManager>().redBlock, new Vector3(s.x, 0, s.z), Quaternion.identity) as GameObject;
+            obj = Instantiate(GameObject.Find("GameManager").GetComponent<GameManager>().redBlock, new Vector3(s.x, 0, s.z), Quaternion.identity);
         } else if(SideIsDown() == "cubeBlue") {
 
-            obj = Instantiate(GameObject.Find("GameManager").GetComponent<GameManager>().blueBlock, new Vector3(s.x, 0, s.z), Quaternion.identity) as GameObject;
+            obj = Instantiate(GameObject.Find("GameManager").GetComponent<GameManager>().blueBlock, new Vector3(s.x, 0, s.z), Quaternion.identity);
 
         } else if(SideIsDown() == "cubeGold") {
 
-            obj = Instantiate(GameObject.Find("GameManager").GetComponent<GameManager>().yellowBlock, new Vector3(s.x, 0, s.z), Quaternion.identity) as GameObject;
+            obj = Instantiate(GameObject.Find("GameManager").GetComponent<GameManager>().yellowBlock, new Vector3(s.x, 0, s.z), Quaternion.identity);
 
         } else if(SideIsDown() == "cubeOrange") {
 
-            obj = Instantiate(GameObject.Find("GameManager").GetComponent<GameManager>().orangeBlock, new Vector3(s.x, 0, s.z), Quaternion.identity) as GameObject;
+            obj = Instantiate(GameObject.Find("GameManager").GetComponent<GameManager>().orangeBlock, new Vector3(s.x, 0, s.z), Quaternion.identity);
 
         } else if(SideIsDown() == "cubePink") {
 
-            obj = Instantiate(GameObject.Find("GameManager").GetComponent<GameManager>().pinkBlock, new Vector3(s.x, 0, s.z), Quaternion.identity) as GameObject;
+            obj = Instantiate(GameObject.Find("GameManager").GetComponent<GameManager>().pinkBlock, new Vector3(s.x, 0, s.z), Quaternion.identity);
         } else if(SideIsDown() == "cubeGreen") {
 
-            obj = Instantiate(GameObject.Find("GameManager").GetComponent<GameManager>().greenBlock, new Vector3(s.x, 0, s.z), Quaternion.identity) as GameObject;
+            obj = Instantiate(GameObject.Find("GameManager").GetComponent<GameManager>().greenBlock, new Vector3(s.x, 0, s.z), Quaternion.identity);
         }
-        else obj = Instantiate(GameObject.Find("GameManager").GetComponent<GameManager>().redBlock, new Vector3(s.x, 0, s.z), Quaternion.identity) as GameObject;
+        else obj = Instantiate(GameObject.Find("GameManager").GetComponent<GameManager>().redBlock, new Vector3(s.x, 0, s.z), Quaternion.identity);
        
         start = s;
         end = e;
@@ -289,7 +289,7 @@ public class RandomFieldGenerator : MonoBehaviour
 
         // Needs fullPath to hold at least two entries; GeneratePath always adds start plus at
         // least one step.
-        obj = Instantiate (aura, new Vector3 (fullPath [fullPath.Count - 2].x, fullPath [fullPath.Count - 2].y + 0.5f, fullPath [fullPath.Count - 2].z), Quaternion.Euler (-90, 0, 0)) as GameObject;
+        obj = Instantiate (aura, new Vector3 (fullPath [fullPath.Count - 2].x, fullPath [fullPath.Count - 2].y + 0.5f, fullPath [fullPath.Count - 2].z), Quaternion.Euler (-90, 0, 0));
         obj.name = "aura(Clone)";
         player.transform.position = new Vector3 (start.x, start.y + 1, start.z);
         player.transform.rotation = Quaternion.identity;
@@ -329,22 +329,22 @@ public class RandomFieldGenerator : MonoBehaviour
         switch (Random.Range(1, 7))
         {
             case 1:
-                obj = Instantiate(GameObject.Find("GameManager").GetComponent<GameManager>().greenBlock, new Vector3(xPos, 0, zPos), Quaternion.identity) as GameObject;
+                obj = Instantiate(GameObject.Find("GameManager").GetComponent<GameManager>().greenBlock, new Vector3(xPos, 0, zPos), Quaternion.identity);
                 break;
             case 2:
-                obj = Instantiate(GameObject.Find("GameManager").GetComponent<GameManager>().blueBlock, new Vector3(xPos, 0, zPos), Quaternion.identity) as GameObject;
+                obj = Instantiate(GameObject.Find("GameManager").GetComponent<GameManager>().blueBlock, new Vector3(xPos, 0, zPos), Quaternion.identity);
                 break;
             case 3:
-                obj = Instantiate(GameObject.Find("GameManager").GetComponent<GameManager>().orangeBlock, new Vector3(xPos, 0, zPos), Quaternion.identity) as GameObject;
+                obj = Instantiate(GameObject.Find("GameManager").GetComponent<GameManager>().orangeBlock, new Vector3(xPos, 0, zPos), Quaternion.identity);
                 break;
             case 4:
-                obj = Instantiate(GameObject.Find("GameManager").GetComponent<GameManager>().yellowBlock, new Vector3(xPos, 0, zPos), Quaternion.identity) as GameObject;
+                obj = Instantiate(GameObject.Find("GameManager").GetComponent<GameManager>().yellowBlock, new Vector3(xPos, 0, zPos), Quaternion.identity);
                 break;
             case 5:
-                obj = Instantiate(GameObject.Find("GameManager").GetComponent<GameManager>().pinkBlock, new Vector3(xPos, 0, zPos), Quaternion.identity) as GameObject;
+                obj = Instantiate(GameObject.Find("GameManager").GetComponent<GameManager>().pinkBlock, new Vector3(xPos, 0, zPos), Quaternion.identity);
                 break;
             case 6:
-                obj = Instantiate(GameObject.Find("GameManager").GetComponent<GameManager>().redBlock, new Vector3(xPos, 0, zPos), Quaternion.identity) as GameObject;
+                obj = Instantiate(GameObject.Find("GameManager").GetComponent<GameManager>().redBlock, new Vector3(xPos, 0, zPos), Quaternion.identity);
                 break;
 
 
