@@ -43,8 +43,8 @@ public class RandomFieldGenerator : MonoBehaviour
 
                 if(side.transform.position.y <= -0.48f) {
 
-                    down = side.name.ToString();
-                    Debug.Log(side.name.ToString() + " is currently Down");
+                    down = side.name;
+                    Debug.Log(side.name + " is currently Down");
                 }
 
                 
@@ -99,7 +99,7 @@ public class RandomFieldGenerator : MonoBehaviour
 
             if(player.transform.position + ToReturn == side.transform.position) {
 
-                toReturnFinal = side.name.ToString();
+                toReturnFinal = side.name;
             }
         }
 

@@ -4,19 +4,19 @@ public class RateInit : MonoBehaviour {
 
 	public GameObject ratePan;
 
-	private Animator Canv;
+	private Animator canvasAnimator;
 	public bool canAskForRate = true;
 	private bool wasCompleted;
 	// Use this for initialization
 	void Start () {
-		Canv = GameObject.Find ("Canvas").GetComponent<Animator> ();
+		canvasAnimator = GameObject.Find ("Canvas").GetComponent<Animator> ();
 	}
 	
 	// Update is called once per frame
 	void Update () {
 
         // Shows the panel every fifth level from 5 through 45, once as the completed flag turns on.
-        if (Canv.GetBool("LevelCompleted") && !wasCompleted)
+        if (canvasAnimator.GetBool("LevelCompleted") && !wasCompleted)
             if (GameObject.Find("GameManager").GetComponent<GameManager>().currentLevel == 5 || GameObject.Find("GameManager").GetComponent<GameManager>().currentLevel == 10 || GameObject.Find("GameManager").GetComponent<GameManager>().currentLevel == 15 || GameObject.Find("GameManager").GetComponent<GameManager>().currentLevel == 20 || GameObject.Find("GameManager").GetComponent<GameManager>().currentLevel == 25 || GameObject.Find("GameManager").GetComponent<GameManager>().currentLevel == 30 || GameObject.Find("GameManager").GetComponent<GameManager>().currentLevel == 35 || GameObject.Find("GameManager").GetComponent<GameManager>().currentLevel == 40 || GameObject.Find("GameManager").GetComponent<GameManager>().currentLevel == 45)
                 if (canAskForRate) {
 
@@ -24,7 +24,7 @@ public class RateInit : MonoBehaviour {
 
                    
                 }
-        wasCompleted = Canv.GetBool("LevelCompleted");
+        wasCompleted = canvasAnimator.GetBool("LevelCompleted");
     }
 
     public void HitRate() {
